@@ -16,9 +16,10 @@ public class Cloud : MonoBehaviour
     private void Update()
     {
         count += Time.deltaTime;
+        CheckIfDestroy();
 
-        // Spawns every four seconds; spawnRate plays no part here.
-        if (count > 4)
+        // Spawns every spawnRate seconds.
+        if (count > spawnRate)
         {
             int cloudIndex = UnityEngine.Random.Range(0, clouds.Length);
             // A random depth between -20 and 20 layers clouds in front of and behind each other.
