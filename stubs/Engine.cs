@@ -119,7 +119,7 @@ namespace UnityEngine
 			lastFrame = now;
 			Input.NextFrame();
 
-			foreach (MonoBehaviour b in Behaviours()) {
+			foreach (MonoBehaviour b in ActiveComponents<MonoBehaviour>()) {
 				if (!b.started) {
 					b.started = true;
 					Send(b, "Start");
@@ -131,7 +131,7 @@ namespace UnityEngine
 			CheckTriggers();
 			CheckMouse();
 			SendAll("Update");
-			foreach (Component c in ActiveObjects().SelectMany(go => go.components).ToArray()) {
+			foreach (Component c in ActiveComponents<Component>()) {
 				c.Step();
 			}
 			foreach (Action click in clicks.ToArray()) {
@@ -216,14 +216,14 @@ namespace UnityEngine
 			}
 		}
 
-		static List<MonoBehaviour> Behaviours()
+		static List<T> ActiveComponents<T>()
 		{
-			return ActiveObjects().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+			return ActiveObjects().SelectMany(go => go.components.OfType<T>()).ToList();
 		}
 
 		static void SendAll(string message)
 		{
-			foreach (MonoBehaviour b in Behaviours()) {
+			foreach (MonoBehaviour b in ActiveComponents<MonoBehaviour>()) {
 				Send(b, message);
 			}
 		}
@@ -274,10 +274,10 @@ namespace UnityEngine
 		/// </summary>
 		static void CheckTriggers()
 		{
-			Collider[] colliders = ActiveObjects().SelectMany(go => go.components.OfType<Collider>()).ToArray();
+			List<Collider> colliders = ActiveComponents<Collider>();
 			HashSet<long> now = new HashSet<long>();
-			for (int i = 0; i < colliders.Length; i++) {
-				for (int j = i + 1; j < colliders.Length; j++) {
+			for (int i = 0; i < colliders.Count; i++) {
+				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider a = colliders[i], b = colliders[j];
 					if (Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius) {
 						continue;

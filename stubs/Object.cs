@@ -89,32 +89,17 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Engine.ActiveObjects()) {
-				if (go.name == name) {
-					return go;
-				}
-			}
-			return null;
+			return Engine.ActiveObjects().FirstOrDefault(go => go.name == name);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			foreach (GameObject go in Engine.ActiveObjects()) {
-				if (go.tag == tag) {
-					return go;
-				}
-			}
-			return null;
+			return Engine.ActiveObjects().FirstOrDefault(go => go.tag == tag);
 		}
 
 		public T GetComponent<T>()
 		{
-			foreach (Component c in components) {
-				if (c is T) {
-					return (T)(object)c;
-				}
-			}
-			return default(T);
+			return components.OfType<T>().FirstOrDefault();
 		}
 
 		public T[] GetComponents<T>()
