@@ -30,9 +30,9 @@ public class BombNut : MonoBehaviour {
 	
 	void Update () {
 		if (target != null) {
-				// Moves 0.3 units per frame toward the target, so flight speed follows frame rate,
-				// not timeScale.
-				transform.position = Vector3.MoveTowards (transform.position, target.transform.position, 0.3f);
+				// Moves 18 units a second of game time toward the target: 0.3 a frame at 60 frames a
+				// second.
+				transform.position = Vector3.MoveTowards (transform.position, target.transform.position, 18f * Time.deltaTime);
 		} else if (target == null) {
 			// If the target dies mid-flight, the nut vanishes without exploding.
 			Destroy (gameObject);

@@ -36,6 +36,7 @@ public class BombTower : MonoBehaviour {
 	private void FindTarget () {
 		// 1000 is the cut-off; enemies further than that from their destination are never picked.
 		lowestDistance = 1000f;
+		target = null;
 
 		foreach (GameObject enemy in enemiesInRange) {
 
@@ -59,8 +60,7 @@ public class BombTower : MonoBehaviour {
 
 				FindTarget ();
 
-				// target keeps its last value between volleys, so a destroyed target reads as null
-				// here.
+				// target is null when no enemy in range was picked.
 				if(target != null) {
 
 					GameObject nut = (GameObject) Instantiate(bombNut, transform.position, transform.rotation);

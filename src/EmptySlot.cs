@@ -27,7 +27,7 @@ public class EmptySlot : MonoBehaviour {
 	}
 
 	void OnMouseOver () {
-		// Hover state freezes while paused and is not updated when the game resumes.
+		// While paused no hover starts and the tint freezes; leaving ends the hover in any case.
 		if (Time.timeScale != 0) {
 			GetComponentInChildren<Renderer> ().material.color = Color.grey;
 			hovering = true;
@@ -35,9 +35,9 @@ public class EmptySlot : MonoBehaviour {
 	}
 
 	void OnMouseExit () {
+		hovering = false;
 		if (Time.timeScale != 0) {
 			GetComponentInChildren<Renderer> ().material.color = Color.white;
-			hovering = false;
 		}
 	}
 }

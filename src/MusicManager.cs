@@ -49,7 +49,7 @@ public class MusicManager : MonoBehaviour
     {
         if (changingTrack)
         {
-            if (newIndex == currentIndex && newVolume < goalVolume)
+            if (newIndex == currentIndex)
             {
                 // Volume moves by 1/fadeTime per second: with fadeTime 2, going from 0 to 1 takes
                 // 2 seconds.
@@ -60,7 +60,7 @@ public class MusicManager : MonoBehaviour
                     changingTrack = false;
                 }
             }
-            else if (newIndex != currentIndex && newVolume > 0)
+            else if (newIndex != currentIndex)
             {
                 newVolume -= Time.deltaTime / fadeTime;
                 if ((newIndex != currentIndex) && (newVolume <= 0))

@@ -18,8 +18,8 @@ public class Projectile : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (target != null) {
-			// Moves one unit per frame toward the target.
-			transform.position = Vector3.MoveTowards (transform.position, target.transform.position, 1f);
+			// Moves 60 units a second of game time toward the target: one a frame at 60 frames a second.
+			transform.position = Vector3.MoveTowards (transform.position, target.transform.position, 60f * Time.deltaTime);
 		} else if (target == null) {
 			Destroy(gameObject);
 		}

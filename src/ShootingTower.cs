@@ -41,10 +41,9 @@ public class ShootingTower : MonoBehaviour {
 	void FindTarget() {
 		// Enemies with distanceLeft of 1000 or more are never chosen as a new target.
 		lowestDistance = 1000;
+		target = null;
 
 		foreach (GameObject currentGameObject in enemiesInRange) {
-			// target is not cleared first, so a previous target stays chosen when nothing in range
-			// beats 1000.
 			if (currentGameObject.GetComponent<Enemy>().distanceLeft < lowestDistance) {
 				target = currentGameObject;
 				lowestDistance = currentGameObject.GetComponent<Enemy>().distanceLeft;

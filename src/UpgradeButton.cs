@@ -18,7 +18,7 @@ public class UpgradeButton : MonoBehaviour {
 	}
 
 	void OnMouseOver(){
-		// Hover changes are ignored while paused, so the tint and hover state freeze as they were.
+		// While paused no hover starts and the tint freezes; leaving ends the hover in any case.
 		if (Time.timeScale != 0) {
 			GetComponentInChildren<Renderer>().material.color = Color.grey;
 			hovering = true;
@@ -26,9 +26,9 @@ public class UpgradeButton : MonoBehaviour {
 	}
 	
 	void OnMouseExit(){
+		hovering = false;
 		if (Time.timeScale != 0) {
 			GetComponentInChildren<Renderer>().material.color = Color.white;
-			hovering = false;
 		}
 	}
 }

@@ -127,8 +127,8 @@ namespace UnityEngine
 			}
 			for (fixedTime += Time.deltaTime; fixedTime >= FixedStep; fixedTime -= FixedStep) {
 				SendAll("FixedUpdate");
+				CheckTriggers();
 			}
-			CheckTriggers();
 			CheckMouse();
 			SendAll("Update");
 			foreach (Component c in ActiveComponents<Component>()) {
@@ -270,7 +270,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// OnTriggerEnter goes to both objects, each given the other's collider, when two colliders start to overlap.
+		/// In each physics step, so none while paused: OnTriggerEnter goes to both objects, each given the other's collider, when two colliders start to overlap.
 		/// </summary>
 		static void CheckTriggers()
 		{

@@ -151,6 +151,19 @@ public class JobTests
 		Assert.True(Shown("Slot1 Poison"));
 		Assert.False(Shown("PoisonTree(Clone)"));
 		Assert.InRange(Game.currentMana, 999, 1000);
+
+		// A button or slot that the mouse leaves while paused takes no click after resuming.
+		Game.currentMana = 1000;
+		foreach (string hovered in new[] { "Slot1 Poison", "Slot2" }) {
+			Input.PointAt(GameObject.Find(hovered));
+			Host.Wait(0.05f);
+			Host.Key("Escape");
+			Input.PointAt(GameObject.Find("Base"));
+			Host.Wait(0.05f);
+			Host.Key("Escape");
+			Host.Click("Base");
+		}
+		Assert.False(Shown("PoisonTree(Clone)") || Shown("Slot2 Poison"));
 	}
 
 	[Fact]
@@ -195,6 +208,24 @@ public class JobTests
 		float before = poisoned.health;
 		Host.Wait(0.875f);
 		Assert.InRange(before - poisoned.health, 3, 4);
+
+		// Shots stand still while paused, and no tree fires at an enemy that has left its range.
+		StartGame("GameScene");
+		Spawner.waveAmount = 0;
+		Plant(0, "Shooting", 300);
+		Plant(3, "Bomb", 1000);
+		Enemy left = SpawnEnemy(-6), right = SpawnEnemy(6);
+		left.health = right.health = 1000;
+		Assert.True(Until(() => Shown("Projectile(Clone)") && Shown("BombNut(Clone)"), 0.5f));
+		Host.Key("Escape");
+		Func<string> flying = () => GameObject.Find("Projectile(Clone)").transform.position + " " + GameObject.Find("BombNut(Clone)").transform.position;
+		string paused = flying();
+		Host.Wait(0.2f);
+		Assert.Equal(paused, flying());
+		Host.Key("Escape");
+		Assert.True(Until(() => left.transform.position.x > -4.4f && right.transform.position.x < 4.4f, 3));
+		Host.Wait(0.4f);
+		Assert.False(Until(() => Shown("Projectile(Clone)") || Shown("BombNut(Clone)"), 1.5f));
 	}
 
 	[Fact]
@@ -313,6 +344,14 @@ public class JobTests
 		Assert.True(Until(() => music.audio.clip.name == "game music", 0.5f));
 		Assert.True(music.audio.volume < 0.1f);
 		Assert.True(Until(() => music.audio.volume == 1, 1));
+
+		// The current track asked for at its volume, then a new one at silence.
+		music.SetMusicTrack(1);
+		Host.Wait(0.05f);
+		music.SetVolume(0);
+		Assert.True(Until(() => music.audio.volume == 0, 0.5f));
+		music.SetMusicTrack(0);
+		Assert.True(Until(() => music.audio.clip.name == "menu music", 0.5f));
 	}
 
 	[Fact]
