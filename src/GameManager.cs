@@ -232,15 +232,15 @@ public class GameManager : MonoBehaviour {
 
 	void OnGUI() {
 		// Ratios turn into percentages for the bars: 50 of 200 health is 25.
-		float percent = health/maxHealth;
-		float percent2 = currentMana/maxMana;
+		float healthRatio = health/maxHealth;
+		float manaRatio = currentMana/maxMana;
 
 		if(healthBarScript != null) {
-			healthBarScript.SetPercent(percent*100f);
+			healthBarScript.SetPercent(healthRatio*100f);
 		}
 
 		if(manaBarScript != null) {
-			manaBarScript.SetPercent(percent2*100f);
+			manaBarScript.SetPercent(manaRatio*100f);
 		}
 	}
 }
