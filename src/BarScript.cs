@@ -20,7 +20,7 @@ public class BarScript : MonoBehaviour {
 
 		// Worked as initialWidth*(percent/100 - 1): with initialWidth 196 and 75 percent, width is
 		// -49, so sizeDelta.x shrinks by the missing share.
-		float width = initialWidth + (initialWidth)*-1*(percent/100f);
+		float width = initialWidth + initialWidth*-1*(percent/100f);
 		width *= -1;
 
 		bar.sizeDelta = new Vector2 (width-4, bar.sizeDelta.y);

@@ -33,7 +33,7 @@ public class BombNut : MonoBehaviour {
 				// Moves 18 units a second of game time toward the target: 0.3 a frame at 60 frames a
 				// second.
 				transform.position = Vector3.MoveTowards (transform.position, target.transform.position, 18f * Time.deltaTime);
-		} else if (target == null) {
+		} else {
 			// If the target dies mid-flight, the nut vanishes without exploding.
 			Destroy (gameObject);
 		}

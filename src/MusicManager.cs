@@ -54,16 +54,16 @@ public class MusicManager : MonoBehaviour
                 // Volume moves by 1/fadeTime per second: with fadeTime 2, going from 0 to 1 takes
                 // 2 seconds.
                 newVolume += Time.deltaTime / fadeTime;
-                if ((newIndex == currentIndex) && (newVolume >= goalVolume))
+                if (newVolume >= goalVolume)
                 {
                     newVolume = goalVolume;
                     changingTrack = false;
                 }
             }
-            else if (newIndex != currentIndex)
+            else
             {
                 newVolume -= Time.deltaTime / fadeTime;
-                if ((newIndex != currentIndex) && (newVolume <= 0))
+                if (newVolume <= 0)
                 {
                     // At silence the new clip starts, currentIndex becomes newIndex, and the
                     // branch above fades it back up.

@@ -20,7 +20,7 @@ public class Projectile : MonoBehaviour {
 		if (target != null) {
 			// Moves 60 units a second of game time toward the target: one a frame at 60 frames a second.
 			transform.position = Vector3.MoveTowards (transform.position, target.transform.position, 60f * Time.deltaTime);
-		} else if (target == null) {
+		} else {
 			Destroy(gameObject);
 		}
 	}

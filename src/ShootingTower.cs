@@ -35,7 +35,6 @@ public class ShootingTower : MonoBehaviour {
 				}
 			}
 		}
-		return;
 	}
 
 	void FindTarget() {
